@@ -278,6 +278,9 @@ namespace Zalbemex.Tools.DesktopRuler
 			this.toolTip.SetToolTip(this, this.Location.ToString()+"\r\n"+this.Size.ToString());
 			SetNotifyText();
 		}
+		private void Ruler_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+			this.dragPoint=new Point(-e.X,-e.Y);
+		}
 		private void Ruler_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
 			if(IsFixed) {
 				toolTip.SetToolTip(this,e.X.ToString()+", "+e.Y.ToString());

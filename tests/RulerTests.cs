@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -248,13 +249,13 @@ namespace Zalbemex.Tools.DesktopRuler.Tests
 			Setting.SaveXml(setting, AppFile("rulers/a.ruler"));
 			Setting.SaveXml(new Setting(), AppFile("rulers/b.ruler"));
 			File.WriteAllText(AppFile("rulers/notes.txt"), "");
+			string[] listed = Array.ConvertAll(new DirectoryInfo(AppFile("rulers")).GetFiles("*.ruler"), f => f.Name);
 			using (Ruler ruler = ShowRuler()) {
 				MenuItem open = Menu(ruler, 0);
 				Call(open, "OnPopup", EventArgs.Empty);
-				Assert.Equal(4, open.MenuItems.Count);
-				Assert.Equal("ファイルを開く(&O)...", open.MenuItems[3].Text);
-				MenuItem a = open.MenuItems[0].Text == "a.ruler" ? open.MenuItems[0] : open.MenuItems[1];
-				a.PerformClick();
+				Call(open, "OnPopup", EventArgs.Empty);
+				Assert.Equal(new[] { listed[0], listed[1], "-", "ファイルを開く(&O)..." }, Array.ConvertAll(open.MenuItems.Cast<MenuItem>().ToArray(), m => m.Text));
+				open.MenuItems[Array.IndexOf(listed, "a.ruler")].PerformClick();
 				Assert.Equal(new Rectangle(30, 40, 120, 60), ruler.Bounds);
 			}
 		}

@@ -118,9 +118,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			foreach(string fileName in GetRulerFileNames()) {
 				MenuItem m=new MenuItem(fileName); 
 				m.Click+=new System.EventHandler(this.openListedFileMenu_Click);
-				// i is never incremented, so each name is inserted at index 0. The listed files
-				// therefore appear in reverse order of GetFiles.
-				contextOpenMenu.MenuItems.Add(i,m);
+				contextOpenMenu.MenuItems.Add(i++,m);
 			}
 		}
 		private void openListedFileMenu_Click(object sender, System.EventArgs e) {

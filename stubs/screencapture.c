@@ -54,12 +54,15 @@ static uint32_t Channel(unsigned long pixel, unsigned long mask)
 
 int BitBlt(void *hdcDest, int nXDest, int nYDest, int nWidth, int nHeight, void *hdcSrc, int nXSrc, int nYSrc, int dwRop)
 {
+	static BitBltFunc gdiplusBitBlt = NULL;
 	Display *display = (Display *)hdcSrc;
-	BitBltFunc gdiplusBitBlt = (BitBltFunc)dlsym(dlopen("libgdiplus.so.0", RTLD_LAZY), "BitBlt");
 	int screenWidth, screenHeight, left, top, right, bottom, x, y, result = 0;
 	uint32_t *pixels;
 	void *bitmap = NULL, *graphics = NULL;
 
+	if (!gdiplusBitBlt) {
+		gdiplusBitBlt = (BitBltFunc)dlsym(dlopen("libgdiplus.so.0", RTLD_LAZY), "BitBlt");
+	}
 	if (!display || !hdcDest || !gdiplusBitBlt || nWidth <= 0 || nHeight <= 0) {
 		return 0;
 	}

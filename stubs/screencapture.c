@@ -3,7 +3,8 @@
  * It is not Windows: GetDC(0) hands out a connection to the X display named by DISPLAY, BitBlt
  * copies a rectangle of that display's root window (what lies outside the screen comes out
  * black) into the destination HDC, which under Mono is the GDI+ graphics of a bitmap, whatever
- * the raster operation, and ReleaseDC closes the connection. The drawing itself is handed on to libgdiplus.
+ * the raster operation, and ReleaseDC closes the connection. The drawing itself is handed on to
+ * libgdiplus.
  * DesktopRuler.exe.config maps user32.dll and gdi32.dll here on every system but Windows.
  */
 #include <dlfcn.h>
@@ -40,7 +41,6 @@ intptr_t ReleaseDC(void *hwnd, void *hdc)
 static uint32_t Channel(unsigned long pixel, unsigned long mask)
 {
 	int shift = 0;
-	unsigned long max;
 	if (!mask) {
 		return 0;
 	}
@@ -48,8 +48,7 @@ static uint32_t Channel(unsigned long pixel, unsigned long mask)
 		mask >>= 1;
 		shift++;
 	}
-	max = mask;
-	return (uint32_t)(((pixel >> shift) & mask) * 255 / max);
+	return (uint32_t)(((pixel >> shift) & mask) * 255 / mask);
 }
 
 int BitBlt(void *hdcDest, int nXDest, int nYDest, int nWidth, int nHeight, void *hdcSrc, int nXSrc, int nYSrc, int dwRop)

@@ -74,7 +74,7 @@ namespace Zalbemex
 		/// <returns>このインスタンスの複製</returns>
 		public object Clone()
 		{
-			FontData newData = new FontData(this.ToFont());
+			FontData newData = new FontData(this.Name, this.Size, this.Bold, this.Italic);
 			return newData;
 		}
 

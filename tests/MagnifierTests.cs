@@ -51,6 +51,12 @@ namespace Zalbemex.Tools.DesktopRuler.Tests
 				Call(magnifier, "OnKeyDown", new KeyEventArgs(Keys.Up));
 				Assert.Equal(new Point(651, 449), Cursor.Position);
 
+				// Shrunk to its status bar, the picture has no area; the status still follows.
+				magnifier.ClientSize = new Size(magnifier.ClientSize.Width, Get<StatusBar>(magnifier, "statusBar").Height);
+				Assert.Equal(0, Get<PictureBox>(magnifier, "Image").Height);
+				Tick(magnifier);
+				Assert.Equal("X:651 Y:449", Status(magnifier, "locationStatus"));
+
 				magnifier.Close();
 				Assert.Null(Get<Magnifier>(ruler, "magnifier"));
 			}

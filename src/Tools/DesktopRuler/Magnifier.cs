@@ -205,8 +205,8 @@ namespace Zalbemex.Tools.DesktopRuler
 		{
 			int targetWidth = (int)Math.Ceiling((double)Image.Width / (double)ratio);
 			int targetHeight = (int)Math.Ceiling((double)Image.Height / (double)ratio);
-			targetWidth = (int)Math.Ceiling(targetWidth / 2d) * 2;
-			targetHeight = (int)Math.Ceiling(targetHeight / 2d) * 2;
+			targetWidth = Math.Max(2, (int)Math.Ceiling(targetWidth / 2d) * 2);
+			targetHeight = Math.Max(2, (int)Math.Ceiling(targetHeight / 2d) * 2);
 			int px = x - targetWidth / 2;
 			int py = y - targetHeight / 2;
 			using (Bitmap bitmap = new Bitmap(targetWidth * ratio, targetHeight * ratio)) {

@@ -79,12 +79,11 @@ namespace Zalbemex.Tools.DesktopRuler
 		/// <param name="fullpath">設定ファイルパス</param>
 		public static void SaveXml(MagnifierSetting setting, string fullpath)
 		{
-			Stream stream = File.Create(fullpath);
-			SoapFormatter soap = new SoapFormatter();
-			soap.Serialize(stream, setting);
-			stream.Close();
-			soap = null;
-			stream = null;
+			using (Stream stream = File.Create(fullpath)) {
+				SoapFormatter soap = new SoapFormatter();
+				soap.Serialize(stream, setting);
+				soap = null;
+			}
 		}
 	}
 }

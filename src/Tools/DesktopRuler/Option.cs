@@ -920,6 +920,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			this.previewArea.Size = new System.Drawing.Size(120, 108);
 			this.previewArea.TabIndex = 7;
 			this.previewArea.MouseDown += new System.Windows.Forms.MouseEventHandler(this.previewArea_MouseDown);
+			this.previewArea.Paint += new System.Windows.Forms.PaintEventHandler(this.Option_Paint);
 			// 
 			// Option
 			// 
@@ -991,9 +992,9 @@ namespace Zalbemex.Tools.DesktopRuler
 
 			// 基本設定の設定
 			rulerColorView.BackColor = setting.RulerColor.ToColor();
-			// Opacity 0.0 to 1.0 becomes 0 to 100 on the track bar; truncation drops fractions, so
-			// 0.357 shows as 35.
-			rulerOpacityValue.Value = (int)(setting.Opacity * 100);
+			// Opacity 0.0 to 1.0 becomes 0 to 100 on the track bar, rounded to the nearest percent, so
+			// 0.357 shows as 36 and 0.29 stays 29.
+			rulerOpacityValue.Value = (int)Math.Round(setting.Opacity * 100);
 			SetOpacityLabel();
 
 			// 位置設定をリスト上で選択する
@@ -1009,8 +1010,9 @@ namespace Zalbemex.Tools.DesktopRuler
 		/// <summary>描画時の処理</summary>
 		private void Option_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			// The preview is redrawn on every form paint because drawing into the panel is not
-			// retained; this also fixes the first display after Option_Load selects index 0.
+			// The preview is redrawn on every paint of the form or of the preview panel because drawing
+			// into the panel is not retained; this also fixes the first display after Option_Load
+			// selects index 0.
 			DrawPreview();
 		}
 

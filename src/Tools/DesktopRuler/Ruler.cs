@@ -303,7 +303,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			this.Setting.Opacity = 0<this.Setting.Opacity ? this.Setting.Opacity : 0;
 			this.Setting.Opacity = this.Setting.Opacity<1 ? this.Setting.Opacity : 1;
 			this.Opacity = this.Setting.Opacity;
-			toolTip.SetToolTip(this,"不透明度 : "+((int)(this.Opacity*100)).ToString()+"%");
+			toolTip.SetToolTip(this,"不透明度 : "+((int)Math.Round(this.Opacity*100)).ToString()+"%");
 		}
 		private void Ruler_DoubleClick(object sender, System.EventArgs e) {
 			OpenOption();

@@ -93,6 +93,7 @@ namespace Zalbemex.Tools.DesktopRuler
 
 			SolidBrush brush = new SolidBrush(setting.Color.ToColor());
 			g.FillRectangle(brush, x, y, width, height);
+			brush.Dispose();
 		}
 
 		/// <summary>
@@ -113,6 +114,7 @@ namespace Zalbemex.Tools.DesktopRuler
 
 			Pen pen = new Pen(setting.Color.ToColor(), setting.Size);
 			g.DrawLine(pen, beginX, beginY, endX, endY);
+			pen.Dispose();
 		}
 
 		/// <summary>
@@ -134,6 +136,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			{
 				g.FillRectangle(brush, x, y, 1, setting.Size);
 			}
+			brush.Dispose();
 		}
 
 		/// <summary>
@@ -155,6 +158,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			{
 				g.FillRectangle(brush, x, y, setting.Size, 1);
 			}
+			brush.Dispose();
 		}
 
 		/// <summary>
@@ -188,6 +192,7 @@ namespace Zalbemex.Tools.DesktopRuler
 				gx += unitWidth;
 				gy += unitHeight;
 			} while(endX >= gx && endY >= gy);
+			pen.Dispose();
 		}
 
 		/// <summary>
@@ -221,6 +226,7 @@ namespace Zalbemex.Tools.DesktopRuler
 				gx += unitWidth;
 				gy += unitHeight;
 			} while(gx >= endX && endY >= gy);
+			pen.Dispose();
 		}
 
 		/// <summary>
@@ -239,12 +245,15 @@ namespace Zalbemex.Tools.DesktopRuler
 			}
 
 			SolidBrush brush = new SolidBrush(setting.Color.ToColor());
+			Font font = setting.Font.ToFont();
 			for(int i = setting.Interval; i < width; i += setting.Interval)
 			{
-				SizeF measure = g.MeasureString(i.ToString(), setting.Font.ToFont());
-				g.DrawString(i.ToString(), setting.Font.ToFont(), brush, (i - measure.Width / 2) + setting.Offset, y + lineSize * RatioOfLineAtNumber);
+				SizeF measure = g.MeasureString(i.ToString(), font);
+				g.DrawString(i.ToString(), font, brush, (i - measure.Width / 2) + setting.Offset, y + lineSize * RatioOfLineAtNumber);
 				g.FillRectangle(brush, (float)i, (float)y, 1, lineSize * RatioOfLineAtNumber);
 			}
+			brush.Dispose();
+			font.Dispose();
 		}
 
 		/// <summary>
@@ -263,12 +272,15 @@ namespace Zalbemex.Tools.DesktopRuler
 			}
 
 			SolidBrush brush = new SolidBrush(setting.Color.ToColor());
+			Font font = setting.Font.ToFont();
 			for(int i = setting.Interval; i < width; i += setting.Interval)
 			{
-				SizeF measure = g.MeasureString(i.ToString(), setting.Font.ToFont());
-				g.DrawString(i.ToString(), setting.Font.ToFont(), brush, (i - measure.Width / 2) + setting.Offset, y - lineSize * RatioOfLineAtNumber - measure.Height);
+				SizeF measure = g.MeasureString(i.ToString(), font);
+				g.DrawString(i.ToString(), font, brush, (i - measure.Width / 2) + setting.Offset, y - lineSize * RatioOfLineAtNumber - measure.Height);
 				g.FillRectangle(brush, (float)i, y - lineSize * RatioOfLineAtNumber, 1, lineSize * RatioOfLineAtNumber);
 			}
+			brush.Dispose();
+			font.Dispose();
 		}
 		/// <summary>
 		/// 左にオフセットをつけず、目盛りの値を描画する。
@@ -286,12 +298,15 @@ namespace Zalbemex.Tools.DesktopRuler
 			}
 
 			SolidBrush brush = new SolidBrush(setting.Color.ToColor());
+			Font font = setting.Font.ToFont();
 			for(int i = setting.Interval; i < height; i += setting.Interval)
 			{
-				SizeF measure = g.MeasureString(i.ToString(), setting.Font.ToFont());
-				g.DrawString(i.ToString(), setting.Font.ToFont(), brush, x + lineSize * RatioOfLineAtNumber, (i - measure.Height / 2) + setting.Offset);
+				SizeF measure = g.MeasureString(i.ToString(), font);
+				g.DrawString(i.ToString(), font, brush, x + lineSize * RatioOfLineAtNumber, (i - measure.Height / 2) + setting.Offset);
 				g.FillRectangle(brush, (float)x, i, lineSize * RatioOfLineAtNumber, 1);
 			}
+			brush.Dispose();
+			font.Dispose();
 		}
 
 		/// <summary>
@@ -310,12 +325,15 @@ namespace Zalbemex.Tools.DesktopRuler
 			}
 
 			SolidBrush brush = new SolidBrush(setting.Color.ToColor());
+			Font font = setting.Font.ToFont();
 			for(int i = setting.Interval; i < height; i += setting.Interval)
 			{
-				SizeF measure = g.MeasureString(i.ToString(), setting.Font.ToFont());
-				g.DrawString(i.ToString(), setting.Font.ToFont(), brush, x - lineSize * RatioOfLineAtNumber - measure.Width, (i - measure.Height / 2) + setting.Offset);
+				SizeF measure = g.MeasureString(i.ToString(), font);
+				g.DrawString(i.ToString(), font, brush, x - lineSize * RatioOfLineAtNumber - measure.Width, (i - measure.Height / 2) + setting.Offset);
 				g.FillRectangle(brush, x - lineSize * RatioOfLineAtNumber, i, lineSize * RatioOfLineAtNumber, 1);
 			}
+			brush.Dispose();
+			font.Dispose();
 		}
 
 		/// <summary>
@@ -337,6 +355,7 @@ namespace Zalbemex.Tools.DesktopRuler
 
 			SolidBrush brush = new SolidBrush(setting.Color.ToColor());
 			Pen pen = new Pen(setting.Color.ToColor());
+			Font font = setting.Font.ToFont();
 			double distance = Math.Sqrt(Math.Pow(endX - beginX, 2) + Math.Pow(endY - beginY, 2));
 			double divCount = distance / setting.Interval;
 			double unitWidth = (endX - beginX) / divCount;
@@ -348,13 +367,16 @@ namespace Zalbemex.Tools.DesktopRuler
 			int i = 0;
 			do
 			{
-				SizeF measure = g.MeasureString(i.ToString(), setting.Font.ToFont());
-				g.DrawString(i.ToString(), setting.Font.ToFont(), brush, (float)(gx - unitWidthOffset * RatioOfLineAtNumber - measure.Width - setting.Offset), (float)(gy + unitHeightOffset * RatioOfLineAtNumber + setting.Offset));
+				SizeF measure = g.MeasureString(i.ToString(), font);
+				g.DrawString(i.ToString(), font, brush, (float)(gx - unitWidthOffset * RatioOfLineAtNumber - measure.Width - setting.Offset), (float)(gy + unitHeightOffset * RatioOfLineAtNumber + setting.Offset));
 				g.DrawLine(pen, (float)gx, (float)gy, (float)(gx - unitWidthOffset * RatioOfLineAtNumber), (float)(gy + unitHeightOffset * RatioOfLineAtNumber));
 				gx += unitWidth;
 				gy += unitHeight;
 				i += setting.Interval;
 			} while(endX >= gx && endY >= gy);
+			brush.Dispose();
+			pen.Dispose();
+			font.Dispose();
 		}
 
 		/// <summary>
@@ -376,6 +398,7 @@ namespace Zalbemex.Tools.DesktopRuler
 
 			SolidBrush brush = new SolidBrush(setting.Color.ToColor());
 			Pen pen = new Pen(setting.Color.ToColor());
+			Font font = setting.Font.ToFont();
 			double distance = Math.Sqrt(Math.Pow(endX - beginX, 2) + Math.Pow(endY - beginY, 2));
 			double divCount = distance / setting.Interval;
 			double unitWidth = (endX - beginX) / divCount;
@@ -387,13 +410,16 @@ namespace Zalbemex.Tools.DesktopRuler
 			int i = 0;
 			do
 			{
-				SizeF measure = g.MeasureString(i.ToString(), setting.Font.ToFont());
-				g.DrawString(i.ToString(), setting.Font.ToFont(), brush, (float)(gx + unitWidthOffset * RatioOfLineAtNumber - setting.Offset), (float)(gy + unitHeightOffset * RatioOfLineAtNumber + setting.Offset));
+				SizeF measure = g.MeasureString(i.ToString(), font);
+				g.DrawString(i.ToString(), font, brush, (float)(gx + unitWidthOffset * RatioOfLineAtNumber - setting.Offset), (float)(gy + unitHeightOffset * RatioOfLineAtNumber + setting.Offset));
 				g.DrawLine(pen, (float)gx, (float)gy, (float)(gx + unitWidthOffset * RatioOfLineAtNumber), (float)(gy + unitHeightOffset * RatioOfLineAtNumber));
 				gx += unitWidth;
 				gy += unitHeight;
 				i += setting.Interval;
 			} while(gx >= endX && endY >= gy);
+			brush.Dispose();
+			pen.Dispose();
+			font.Dispose();
 		}
 	}
 }

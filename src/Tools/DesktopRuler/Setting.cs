@@ -152,12 +152,12 @@ namespace Zalbemex.Tools.DesktopRuler
 		/// <param name="fullpath">保存先のSOAPファイルのフルパス</param>
 		public static void SaveXml(Setting setting, string fullpath)
 		{
-			Stream stream = File.Create(fullpath);
-			SoapFormatter f = new SoapFormatter();
-			f.Serialize(stream, setting);
-			stream.Close();
-			f = null;
-			stream = null;
+			using(Stream stream = File.Create(fullpath))
+			{
+				SoapFormatter f = new SoapFormatter();
+				f.Serialize(stream, setting);
+				f = null;
+			}
 		}
 
 		/// <summary>

@@ -32,7 +32,7 @@ namespace Zalbemex.Tools.DesktopRuler
 		/// <summary>最前面かどうか</summary>
 		private bool topMost;
 		/// <summary>座標</summary>
-		private Point locaiton;
+		private Point location;
 		/// <summary>サイズ</summary>
 		private Size size;
 
@@ -302,11 +302,11 @@ namespace Zalbemex.Tools.DesktopRuler
 		{
 			get
 			{
-				return this.locaiton;
+				return this.location;
 			}
 			set
 			{
-				this.locaiton = value;
+				this.location = value;
 			}
 		}
 

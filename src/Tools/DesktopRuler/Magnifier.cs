@@ -203,8 +203,8 @@ namespace Zalbemex.Tools.DesktopRuler
 
 		private void DrawMagnifier(int x, int y)
 		{
-			int targetWidth = (int)Math.Ceiling((double)Image.Width / (double)ratio);
-			int targetHeight = (int)Math.Ceiling((double)Image.Height / (double)ratio);
+			int targetWidth = (int)Math.Ceiling((double)Image.Width / ratio);
+			int targetHeight = (int)Math.Ceiling((double)Image.Height / ratio);
 			targetWidth = Math.Max(2, (int)Math.Ceiling(targetWidth / 2d) * 2);
 			targetHeight = Math.Max(2, (int)Math.Ceiling(targetHeight / 2d) * 2);
 			int px = x - targetWidth / 2;

@@ -1212,7 +1212,7 @@ namespace Zalbemex.Tools.DesktopRuler
 				setting.LeftTopToRightBottom,
 				setting.RightTopToLeftBottom
 			};
-			return original[(int)index];
+			return original[index];
 		}
 
 		/// <summary>

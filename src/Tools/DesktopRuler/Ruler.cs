@@ -185,7 +185,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			if(m.Msg==WM_NCHITTEST) {
 				// This only refines hits that Windows reported as client area, so the 4-pixel
 				// edges and 8-pixel corners of the borderless form act as resize handles.
-				if(((IntPtr)m.Result).ToInt32()==HTCLIENT) {
+				if(m.Result.ToInt32()==HTCLIENT) {
 					Point p=PointToClient(Cursor.Position);
 					int border=4;
 					bool top=p.Y<border;

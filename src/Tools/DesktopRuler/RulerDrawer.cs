@@ -250,7 +250,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			{
 				SizeF measure = g.MeasureString(i.ToString(), font);
 				g.DrawString(i.ToString(), font, brush, (i - measure.Width / 2) + setting.Offset, y + lineSize * RatioOfLineAtNumber);
-				g.FillRectangle(brush, (float)i, (float)y, 1, lineSize * RatioOfLineAtNumber);
+				g.FillRectangle(brush, i, y, 1, lineSize * RatioOfLineAtNumber);
 			}
 			brush.Dispose();
 			font.Dispose();
@@ -277,7 +277,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			{
 				SizeF measure = g.MeasureString(i.ToString(), font);
 				g.DrawString(i.ToString(), font, brush, (i - measure.Width / 2) + setting.Offset, y - lineSize * RatioOfLineAtNumber - measure.Height);
-				g.FillRectangle(brush, (float)i, y - lineSize * RatioOfLineAtNumber, 1, lineSize * RatioOfLineAtNumber);
+				g.FillRectangle(brush, i, y - lineSize * RatioOfLineAtNumber, 1, lineSize * RatioOfLineAtNumber);
 			}
 			brush.Dispose();
 			font.Dispose();
@@ -303,7 +303,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			{
 				SizeF measure = g.MeasureString(i.ToString(), font);
 				g.DrawString(i.ToString(), font, brush, x + lineSize * RatioOfLineAtNumber, (i - measure.Height / 2) + setting.Offset);
-				g.FillRectangle(brush, (float)x, i, lineSize * RatioOfLineAtNumber, 1);
+				g.FillRectangle(brush, x, i, lineSize * RatioOfLineAtNumber, 1);
 			}
 			brush.Dispose();
 			font.Dispose();

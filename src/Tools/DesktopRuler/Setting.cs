@@ -68,8 +68,8 @@ namespace Zalbemex.Tools.DesktopRuler
 			this.LeftTopToRightBottom = (EdgeSetting)info.GetValue("LeftTopToRightBottom", typeof(EdgeSetting));
 			this.RightTopToLeftBottom = (EdgeSetting)info.GetValue("RightTopToLeftBottom", typeof(EdgeSetting));
 			this.RulerColor = (RGBColor)info.GetValue("RulerColor", typeof(RGBColor));
-			this.Opacity = (double)info.GetDouble("Opacity");
-			this.TopMost = (bool)info.GetBoolean("TopMost");
+			this.Opacity = info.GetDouble("Opacity");
+			this.TopMost = info.GetBoolean("TopMost");
 			this.Location = (Point)info.GetValue("Location", typeof(Point));
 			this.Size = (Size)info.GetValue("Size", typeof(Size));
 		}

@@ -74,8 +74,7 @@ namespace Zalbemex
 		/// <returns>このインスタンスの複製</returns>
 		public object Clone()
 		{
-			FontData newData = new FontData(this.Name, this.Size, this.Bold, this.Italic);
-			return newData;
+			return new FontData(this.Name, this.Size, this.Bold, this.Italic);
 		}
 
 		/// <summary>
@@ -149,8 +148,7 @@ namespace Zalbemex
 			else if (!Bold && Italic) {
 				style = FontStyle.Italic;
 			}
-			Font result = new Font(this.Name, this.Size, style);
-			return result;
+			return new Font(this.Name, this.Size, style);
 		}
 	}
 }

@@ -125,7 +125,7 @@ namespace Zalbemex.Tools.DesktopRuler
 			MenuItem m=(MenuItem)sender;
 			string fullPath="";
 			fullPath+=DesktopRuler.Environment.AppPath();
-			fullPath+="rulers";
+			fullPath+=this.RulerPath;
 			fullPath+=Path.DirectorySeparatorChar;
 			fullPath+=m.Text;
 			OpenRuler(fullPath);
